@@ -230,6 +230,10 @@ public class Enemy : MonoBehaviour {
 		curAction=index;
 	}
 	
+	public virtual void LeaveCurAction() {
+		haveCurAction = false;
+	}
+	
 	public virtual bool IsInDistance(float dis, Vector2 zone) {
 		// Both bounds inclusive.
 		return (dis>=zone.x && dis<=zone.y);

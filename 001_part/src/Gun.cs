@@ -120,7 +120,7 @@ public class Gun : MonoBehaviour {
 		playerWeaponAnchor.forward = dir;
 	}
 
-	public void FireGun(){
+	public virtual void FireGun(){
 		//射击间隔机制
 		if(singleShot){
 			if( shotBlock <= 0 && nextShoot <= 0){
@@ -181,6 +181,8 @@ public class Gun : MonoBehaviour {
 		PlayerPrefs.SetInt("gunAmmo"   + myStandardData.index, (int)ammo);
 	}
 	public virtual void FireLogic(){
+	}
+	public virtual void Main(){
 	}
 	/// <summary>
 	/// Ammo is saved whenever the gun object is destroyed, including on scene change.

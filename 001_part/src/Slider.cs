@@ -1,0 +1,6 @@
+using UnityEngine;
+
+[System.Serializable]
+public class Slider : MonoBehaviour {
+	public static PlayerControler playerControler;
+}

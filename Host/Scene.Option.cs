@@ -1,0 +1,2 @@
+// placeholder: replaced by the scene's own file
+public static partial class Scenes { static void BuildOption() { } }
