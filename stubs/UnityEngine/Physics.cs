@@ -88,7 +88,16 @@ namespace UnityEngine
     {
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
-        internal static void Reset() { }
+        static HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+
+        internal static void Reset() { ignored.Clear(); }
+
+        // For the host: the engine's layer matrix; layers switched off here never touch.
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            if (ignore) { ignored.Add((layer1, layer2)); ignored.Add((layer2, layer1)); }
+            else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
+        }
 
         // Each step applies gravity, then moves every body by its velocity.
         internal static void Step()
