@@ -21,7 +21,8 @@ namespace UnityEngine
         public void AddForce(Vector3 force) { velocity += force / mass * Time.deltaTime; }
     }
 
-    // An axis-aligned box: centre and size in the object's space, scaled by its scale.
+    // An axis-aligned box: centre and size in the object's space, scaled by its scale (the host
+    // gives a sphere its bounding box).
     public class Collider : Component
     {
         public Vector3 center;
@@ -41,6 +42,9 @@ namespace UnityEngine
                 return null;
             }
         }
+
+        // What a hit or a contact reports as the other object: its body, else the collider's own.
+        internal Transform Body { get { Rigidbody rb = attachedRigidbody; return rb ? rb.transform : transform; } }
 
         internal void Bounds(out Vector3 min, out Vector3 max)
         {
@@ -81,7 +85,7 @@ namespace UnityEngine
         public Vector3 point;
         public float distance;
         public Collider collider;
-        public Transform transform { get { return collider ? collider.transform : null; } }
+        public Transform transform { get { return collider ? collider.Body : null; } }
     }
 
     public static class Physics
@@ -89,8 +93,10 @@ namespace UnityEngine
         public static Vector3 gravity = new Vector3(0, -9.81f, 0);
 
         static HashSet<(int, int)> ignored = new HashSet<(int, int)>();
+        // The pairs touching after the last step, and whether each is a trigger contact.
+        static Dictionary<(Collider, Collider), bool> touching = new Dictionary<(Collider, Collider), bool>(new SamePair());
 
-        internal static void Reset() { ignored.Clear(); }
+        internal static void Reset() { ignored.Clear(); touching.Clear(); }
 
         // For the host: the engine's layer matrix; layers switched off here never touch.
         public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
@@ -99,31 +105,153 @@ namespace UnityEngine
             else { ignored.Remove((layer1, layer2)); ignored.Remove((layer2, layer1)); }
         }
 
-        // Each step applies gravity, then moves every body by its velocity.
+        static bool Collide(Collider a, Collider b) { return !ignored.Contains((a.gameObject.layer, b.gameObject.layer)); }
+
+        // The enabled colliders of active objects in the scene, in creation order.
+        static Collider[] Live(int layerMask = ~0)
+        {
+            return Engine.Objects.Where(o => o.activeSelf && (layerMask & 1 << o.layer) != 0)
+                .SelectMany(o => o.components).OfType<Collider>().Where(c => c.enabled).ToArray();
+        }
+
+        // One step: gravity, then motion; bodies pushed out of solid colliders that have no body;
+        // then Enter/Stay for the pairs touching now and Exit for those that parted. A paused game
+        // (timeScale 0) takes no step.
         internal static void Step()
         {
+            if (Time.deltaTime <= 0) return;
             foreach (Rigidbody rb in Engine.Objects.Where(o => o.activeSelf).SelectMany(o => o.components).OfType<Rigidbody>().ToArray())
             {
                 if (rb.useGravity) rb.velocity += gravity * Time.deltaTime;
                 rb.transform.position += rb.velocity * Time.deltaTime;
             }
+            Collider[] all = Live();
+            Rigidbody[] body = all.Select(c => c.attachedRigidbody).ToArray();
+            for (int i = 0; i < all.Length; i++)
+                if (body[i] && !all[i].isTrigger)
+                    for (int j = 0; j < all.Length; j++)
+                        if (!body[j] && !all[j].isTrigger && Collide(all[i], all[j])) PushOut(all[i], all[j], body[i]);
+            Vector3[] min = new Vector3[all.Length], max = new Vector3[all.Length];
+            for (int i = 0; i < all.Length; i++) all[i].Bounds(out min[i], out max[i]);
+            var now = new Dictionary<(Collider, Collider), bool>(new SamePair());
+            for (int i = 0; i < all.Length; i++)
+                for (int j = i + 1; j < all.Length; j++)
+                {
+                    if ((!body[i] && !body[j]) || (body[i] && ReferenceEquals(body[i], body[j])) || !Collide(all[i], all[j])) continue;
+                    if (Touch(min[i], max[i], min[j], max[j])) now[(all[i], all[j])] = all[i].isTrigger || all[j].isTrigger;
+                }
+            // Enter and Stay come before Exit, so a trigger moving from one piece of ground to the
+            // next is still on the ground after the step (JumpChecker's protectLock).
+            Dictionary<(Collider, Collider), bool> before = touching;
+            touching = now;
+            foreach (var p in now) Message(p.Key, before.ContainsKey(p.Key) ? "Stay" : "Enter", p.Value);
+            foreach (var p in before) if (!now.ContainsKey(p.Key)) Message(p.Key, "Exit", p.Value);
+        }
+
+        // Moves the body out of the wall along the axis of least overlap, and stops its motion
+        // into the wall.
+        static void PushOut(Collider c, Collider wall, Rigidbody rb)
+        {
+            c.Bounds(out Vector3 min, out Vector3 max);
+            wall.Bounds(out Vector3 wmin, out Vector3 wmax);
+            float best = float.MaxValue;
+            int axis = 0;
+            for (int i = 0; i < 3; i++)
+            {
+                float up = wmax[i] - min[i], down = max[i] - wmin[i];
+                if (up <= 0 || down <= 0) return;
+                if (Math.Min(up, down) < Math.Abs(best)) { best = up < down ? up : -down; axis = i; }
+            }
+            Vector3 move = Vector3.zero;
+            move[axis] = best;
+            rb.transform.position += move;
+            Vector3 v = rb.velocity;
+            if (v[axis] * move[axis] < 0) v[axis] = 0;
+            rb.velocity = v;
+        }
+
+        // Overlapping or touching boxes.
+        static bool Touch(Vector3 amin, Vector3 amax, Vector3 bmin, Vector3 bmax)
+        {
+            for (int i = 0; i < 3; i++)
+                if (amin[i] > bmax[i] + 1e-4f || bmin[i] > amax[i] + 1e-4f) return false;
+            return true;
+        }
+
+        // The contact point is the middle of the boxes' common part.
+        static void Message((Collider, Collider) pair, string phase, bool trigger)
+        {
+            (Collider a, Collider b) = pair;
+            a.Bounds(out Vector3 amin, out Vector3 amax);
+            b.Bounds(out Vector3 bmin, out Vector3 bmax);
+            Vector3 point = Vector3.zero;
+            for (int i = 0; i < 3; i++) point[i] = (Math.Max(amin[i], bmin[i]) + Math.Min(amax[i], bmax[i])) / 2;
+            Message(a, b, "On" + (trigger ? "Trigger" : "Collision") + phase, trigger, point);
+            Message(b, a, "On" + (trigger ? "Trigger" : "Collision") + phase, trigger, point);
+        }
+
+        // To the scripts on the collider's object and on its body's object, each once: the other
+        // Collider for a trigger, else a Collision describing the other side.
+        static void Message(Collider self, Collider other, string name, bool trigger, Vector3 point)
+        {
+            object arg = trigger ? other : new Collision
+            {
+                transform = other.Body, rigidbody = other.attachedRigidbody,
+                contacts = new[] { new ContactPoint { point = point } }
+            };
+            Rigidbody rb = self.attachedRigidbody;
+            IEnumerable<Component> parts = self.gameObject.components;
+            if (rb) parts = parts.Concat(rb.gameObject.components);
+            foreach (MonoBehaviour m in parts.OfType<MonoBehaviour>().Distinct(ReferenceEqualityComparer.Instance).ToArray())
+                if (m && m.gameObject && m.gameObject.activeSelf) Engine.Send(m, name, arg);
         }
 
         public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask)
         {
             RaycastHit[] hits = RaycastAll(ray, distance, layerMask);
-            hit = hits.OrderBy(h => h.distance).FirstOrDefault();
+            hit = hits.FirstOrDefault();
             return hits.Length > 0;
         }
 
+        // Every collider the ray enters within distance, nearest first (slab test; a ray starting
+        // inside a box does not hit it).
         public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask)
         {
-            return new RaycastHit[0];
+            Vector3 o = ray.origin, d = ray.direction.normalized;
+            List<RaycastHit> hits = new List<RaycastHit>();
+            if (d == Vector3.zero) return hits.ToArray();
+            foreach (Collider c in Live(layerMask))
+            {
+                c.Bounds(out Vector3 min, out Vector3 max);
+                float near = float.NegativeInfinity, far = float.PositiveInfinity;
+                for (int i = 0; i < 3 && near <= far; i++)
+                {
+                    if (Math.Abs(d[i]) < 1e-6f)
+                    {
+                        if (o[i] < min[i] || o[i] > max[i]) near = float.PositiveInfinity;
+                        continue;
+                    }
+                    float t1 = (min[i] - o[i]) / d[i], t2 = (max[i] - o[i]) / d[i];
+                    near = Math.Max(near, Math.Min(t1, t2));
+                    far = Math.Min(far, Math.Max(t1, t2));
+                }
+                if (near <= far && near >= 0 && near <= distance)
+                    hits.Add(new RaycastHit { point = o + d * near, distance = near, collider = c });
+            }
+            return hits.OrderBy(h => h.distance).ToArray();
         }
 
+        // Every collider whose box comes within radius of the position.
         public static Collider[] OverlapSphere(Vector3 position, float radius, int layerMask)
         {
-            return new Collider[0];
+            return Live(layerMask).Where(c => Vector3.Distance(c.ClosestPointOnBounds(position), position) <= radius).ToArray();
         }
+    }
+
+    // Pairs of colliders by reference (a destroyed collider compares equal to null).
+    class SamePair : IEqualityComparer<(Collider, Collider)>
+    {
+        public bool Equals((Collider, Collider) x, (Collider, Collider) y) { return ReferenceEquals(x.Item1, y.Item1) && ReferenceEquals(x.Item2, y.Item2); }
+        public int GetHashCode((Collider, Collider) p) { return p.Item1.GetHashCode() * 31 + p.Item2.GetHashCode(); }
     }
 }
