@@ -157,6 +157,7 @@ public class ChangeScene : MonoBehaviour
 		else if(controlPhase==1)
 		{
 			if(touchphasetoint==1){
+				PlayerPrefs.SetInt("langType",GlobalData.langType);
 				Application.LoadLevel("menu");
 			}
 		}

@@ -254,6 +254,12 @@ namespace UnityEngine
         // For the host and tests: forgets every object and scene, as a fresh start of the program.
         public static void Reset()
         {
+            // The former run's objects are gone, as statics still holding them (SoundManager.fuckMe) expect.
+            foreach (GameObject go in objects)
+            {
+                go.destroyed = true;
+                foreach (Component c in go.components) c.destroyed = true;
+            }
             objects.Clear(); destroyQueue.Clear(); coroutines.Clear(); scenes.Clear();
             pendingLevel = null; frame = 0; time = 0;
             Time.timeScale = 1; Time.time = 0; Time.deltaTime = 0;
