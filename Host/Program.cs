@@ -101,6 +101,6 @@ public class Session
         Session session = new Session(prefs, scene, Console.Out);
         string line;
         while ((line = Console.ReadLine()) != null && session.Command(line)) { }
-        PlayerPrefs.Save();
+        Engine.Quit();
     }
 }

@@ -30,7 +30,7 @@ public class Play : IDisposable
     }
 
     // Ends the program as quit does, saving the preferences.
-    public void Quit() { PlayerPrefs.Save(); }
+    public void Quit() { Engine.Quit(); }
 
     public static T Find<T>(string name = null) where T : Component
     {

@@ -251,6 +251,15 @@ namespace UnityEngine
             return value;
         }
 
+        // For the host: the program ends; every object is destroyed (OnDestroy runs), then the
+        // preferences are saved.
+        public static void Quit()
+        {
+            destroyQueue.AddRange(objects);
+            FlushDestroys();
+            PlayerPrefs.Save();
+        }
+
         // For the host and tests: forgets every object and scene, as a fresh start of the program.
         public static void Reset()
         {
