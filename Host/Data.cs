@@ -68,8 +68,9 @@ public static partial class Scenes
             d.ammoAmount = i == 0 ? 0 : 30;
             d.maxAmmo = i == 0 ? 0 : 150 + 10 * i;
             // Weapons 0-2 are owned from the start; 9 is sold for gems only, the others also come
-            // with clearing a stage.
-            d.unlockNeed = i < 3 ? new Vector2(-1, 0) : i == 9 ? new Vector2(-1, 60) : new Vector2(i - 3, 10 + 5 * i);
+            // with clearing a stage, from stage 1 on (the shop takes a save with no stage cleared
+            // as stage 0 beaten).
+            d.unlockNeed = i < 3 ? new Vector2(-1, 0) : i == 9 ? new Vector2(-1, 60) : new Vector2(i - 2, 10 + 5 * i);
             d.icon = new Texture("icon weapon " + i);
             d.lockIcon = Textures("locked weapon " + i, "locked weapon " + i + " cn");
 

@@ -354,6 +354,7 @@ public class IAPManager : MonoBehaviour{
 	public    int lastGunIconSelect;
 	//IAP
 	public 	  int[] packageHave;
+	public    Store store;
 	
 	
 	//UI GroupsR
@@ -390,6 +391,7 @@ public class IAPManager : MonoBehaviour{
 	public  IAPManager (){
 		gunIconScrollSpeed=5;
 		gunIconScrollLength=3;
+		store=new Store();
 	}
 	
 	public virtual void  Start (){
@@ -406,6 +408,7 @@ public class IAPManager : MonoBehaviour{
 	}
 
 	public virtual void  Update (  ){
+		store.Poll(GetIapAnswer);
 		if(notonmob)
 		{
 			touchpoint=Input.mousePosition;
@@ -632,6 +635,12 @@ public class IAPManager : MonoBehaviour{
 	
 	
 	public virtual void  sendIapMessage ( String itemName  ){
+		store.Buy(itemName);
+	}
+
+	// The store's answer closes the waiting group; an unpaid one grants nothing.
+	public virtual void  GetIapAnswer ( String itemName, bool paid  ){
+		waitGroup.SetActiveRecursively(false);
 	}
 
 	//------------UI Common------------
