@@ -12,6 +12,7 @@ public static partial class Scenes
 
     static void BuildIap()
     {
+        Kept();
         IAPManager m = Add<IAPManager>("store manager");
         m.gunIconScrollLength = 2; // the last page
         m.quitBut = Tex("quit button", null, 5, 285, 70, 30);

@@ -7,6 +7,7 @@ public static partial class Scenes
 {
     static void BuildUpgrade()
     {
+        Kept();
         StandardWeaponData[] weapons = Weapons();
         LevelDiffData[] levels = Levels();
 
