@@ -190,7 +190,7 @@ public static partial class Scenes
         }
         player.myArmRendererFront = Look(Obj("arm front", player.myArmPart));
         player.myArmRendererBack = Look(Obj("arm back", player.myArmPart));
-        player.myRenderer = new[] { Look(player.myLegPart.gameObject), Look(player.myBodyPart.gameObject), player.myArmRendererFront, player.myArmRendererBack };
+        player.myRenderer = new[] { Look(p), player.myArmRendererFront, player.myArmRendererBack };
         player.normalColor = Color.gray;
         player.shieldInjuryColor = new Color(0.3f, 0.5f, 1, 1);
         player.healthInjuryColor = new Color(1, 0.2f, 0.2f, 1);
@@ -475,6 +475,7 @@ public static partial class Scenes
         // FlyBomb closes in, arms within 2, then chases and explodes on the player.
         Canon canon = MakeEnemy<Canon>("canon", true, 30, 50, 1);
         canon.haveDamageSpark = true;
+        canon.myBody.mass = 3;
         canon.rangeDamage = new[] { 10f };
         canon.coolDown = new float[0];
         canon.coolDownTime = new float[0];

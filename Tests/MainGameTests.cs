@@ -8,7 +8,7 @@ public class MainGameTests
 {
     // maingame on a level and mode, with the save a first launch leaves (ammo, weapons 0-2 owned)
     // and the tutorial already seen unless fresh; then half a second to land on the ground.
-    static Play Game(int level = 0, int mode = 0, bool fresh = false, int controlType = 0)
+    static Play Game(int level = 0, int mode = 0, bool fresh = false, int controlType = 0, string extra = "")
     {
         GlobalData.curLevel = level;
         GlobalData.curMode = mode;
@@ -17,7 +17,7 @@ public class MainGameTests
         Play play = new Play();
         string save = "money\t1000\ngunHave0\t1\ngunHave1\t1\ngunHave2\t1\n";
         for (int i = 1; i < 10; i++) save += "gunAmmo" + i + "\t" + (10 + i) + "\n";
-        File.WriteAllText(play.prefs, save + (fresh ? "" : "RetardLookPlayTut\t1\n"));
+        File.WriteAllText(play.prefs, save + extra + (fresh ? "" : "RetardLookPlayTut\t1\n"));
         play.Start("maingame");
         if (!fresh) play.Run("wait 30");
         return play;
@@ -128,7 +128,7 @@ public class MainGameTests
     [Fact]
     public void EnemyBulletsTakeTheShieldThenHPAndHPAtZeroLoses()
     {
-        using (Play play = Game())
+        using (Play play = Game(extra: "occupyLevel0\t50\n"))
         {
             Player me = Me;
             Assert.True(Until(() => me.shield < me.maxShield, 900));
@@ -141,6 +141,7 @@ public class MainGameTests
             Assert.True(Until(() => me.isDead, 300));
             string shown = play.Run("wait 220", "show");
             Assert.Contains("text result title \"YOU LOSE\"", shown);
+            Assert.Contains("- 50% -", shown);
             Assert.Equal(0, Time.timeScale);
             play.Run("tap 240 160", "wait 1");
             Assert.Equal("levelselect", Application.loadedLevelName);
@@ -182,6 +183,16 @@ public class MainGameTests
             Assert.Equal(1130, PlayerPrefs.GetInt("money"));
             Assert.Equal(15, PlayerPrefs.GetInt("gunAmmo5"));
         }
+        // Control is capped at 100, and only the win that reaches it flags the takeover.
+        foreach (int before in new[] { 90, 100 })
+            using (Play play = Game(level: 3, extra: "occupyLevel3\t" + before + "\n"))
+            {
+                Gm.curKill = 25;
+                play.Run("wait 220");
+                Assert.Equal(100, PlayerPrefs.GetInt("occupyLevel3"));
+                Assert.Equal(before < 100 ? 1 : 0, PlayerPrefs.GetInt("lastGameTaveoverAnArea"));
+                Assert.Equal(before < 100 ? 3 : 0, PlayerPrefs.GetInt("lastGameTaveoverAreaNum"));
+            }
     }
 
     [Fact]

@@ -149,7 +149,8 @@ namespace UnityEngine
         }
 
         // Moves the body out of the wall along the axis of least overlap, and stops its motion
-        // into the wall.
+        // into the wall; friction (the engine's default 0.6) takes 0.6 of the speed stopped off
+        // the speed sliding along the wall, so a pushed body resting on the ground comes to rest.
         static void PushOut(Collider c, Collider wall, Rigidbody rb)
         {
             c.Bounds(out Vector3 min, out Vector3 max);
@@ -166,7 +167,13 @@ namespace UnityEngine
             move[axis] = best;
             rb.transform.position += move;
             Vector3 v = rb.velocity;
-            if (v[axis] * move[axis] < 0) v[axis] = 0;
+            if (v[axis] * move[axis] < 0)
+            {
+                float stopped = Math.Abs(v[axis]);
+                v[axis] = 0;
+                float slide = v.magnitude;
+                if (slide > 0) v = v * Math.Max(0, slide - 0.6f * stopped) / slide;
+            }
             rb.velocity = v;
         }
 
