@@ -40,11 +40,11 @@ public static partial class Scenes
     }
 
     static readonly string[] weaponNames = { "Armour", "Machine Gun", "Shotgun", "Sniper", "Laser", "Gauss", "Saw", "Missiles", "Heavy Gun", "Rail Gun" };
-    static readonly string[] secondStats = { "Shield", "Rate", "Power", "Critical", "Critical", "Rate", "Radius", "Radius", "Rate", "Power" };
+    static readonly string[] secondStats = { "Shield", "Rate", "Power", "Power", "Critical", "Rate", "Critical", "Radius", "Rate", "Power" };
     // damage (HP for the armour) start and step, second stat start and step.
     static readonly float[,] weaponProps = {
-        { 100, 20, 50, 10 }, { 5, 1, 0.15f, -0.01f }, { 4, 1, 1, 0.2f }, { 30, 5, 0.1f, 0.02f }, { 8, 2, 0.1f, 0.02f },
-        { 20, 4, 0.8f, -0.05f }, { 10, 2, 0.5f, 0.05f }, { 25, 5, 0.5f, 0.05f }, { 7, 1.5f, 0.12f, -0.008f }, { 40, 6, 2, 0.3f } };
+        { 100, 20, 50, 10 }, { 5, 1, 0.15f, -0.01f }, { 4, 1, 1, 0.2f }, { 30, 5, 1.5f, 0.3f }, { 8, 2, 0.1f, 0.02f },
+        { 20, 4, 0.8f, -0.05f }, { 10, 2, 0.1f, 0.02f }, { 25, 5, 0.5f, 0.05f }, { 7, 1.5f, 0.12f, -0.008f }, { 40, 6, 2, 0.3f } };
 
     public static StandardWeaponData[] Weapons()
     {

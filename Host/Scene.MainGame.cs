@@ -48,11 +48,12 @@ public static partial class Scenes
     }
 
     // A picture placed and sized by its transform (in screen fractions) rather than its pixel
-    // inset, for what the scripts move or scale: bars and the flying weapon buttons.
+    // inset, for what the scripts move or scale: bars and the flying weapon buttons. The
+    // transform's position is the picture's centre.
     static GUITexture Placed(string name, Transform parent, float x, float y, float w, float h)
     {
         GUITexture t = Tex(name, parent, 0, 0, 0, 0);
-        t.transform.position = new Vector3(x / Screen.width, y / Screen.height, 0);
+        t.transform.position = new Vector3((x + w / 2) / Screen.width, (y + h / 2) / Screen.height, 0);
         t.transform.localScale = new Vector3(w / Screen.width, h / Screen.height, 1);
         return t;
     }
@@ -139,6 +140,7 @@ public static partial class Scenes
 
     static void BuildMainGame()
     {
+        Kept();
         StandardWeaponData[] weapons = Weapons();
 
         // The HUD bars, before Player: PlayerStat's Start records them first.
@@ -203,14 +205,14 @@ public static partial class Scenes
         sg.singleShot = true;
         sg.fireDirTF = FireDir(sg);
         sg.spread = 0.1f;
-        Sniper sn = MakeGun<Sniper>(leg, weapons[3], 1, 8, 1);
+        Sniper sn = MakeGun<Sniper>(leg, weapons[3], 3, 8, 1);
         sn.singleShot = true;
         sn.fireDirTF = FireDir(sn);
         Laser ls = MakeGun<Laser>(leg, weapons[4], 1, 6, 0.1f);
         ls.laserDir = FireDir(ls)[0];
         Gauss gs = MakeGun<Gauss>(leg, weapons[5], 0, 7, 0);
         gs.fireDirTF = FireDir(gs);
-        Saw sw = MakeGun<Saw>(leg, weapons[6], 2, 1, 0.1f);
+        Saw sw = MakeGun<Saw>(leg, weapons[6], 1, 1, 0.1f);
         sw.bladeCenter = Part("blade", sw.transform, 0, "blade spin");
         sw.bladeCenter.localPosition = new Vector3(-0.5f, 0, 0);
         sw.bladeRotadeName = "blade spin";
@@ -248,8 +250,9 @@ public static partial class Scenes
         cc.followX = true;
         cc.maxShakeGrade = 0.3f;
         cc.shakeDownSpeed = 0.05f;
-        // Ahead of the player, inside Enemy.selfDestroyDis, moving with the camera.
-        EnemyRandomCreater creater = Obj("enemy spawn point", cam.transform, 5.5f, -1.5f, 10).AddComponent<EnemyRandomCreater>();
+        // Ahead of the player, moving with the camera: from anywhere the player can stand (within
+        // cameraWidth, 3.9, of the camera) it is inside Enemy.selfDestroyDis (8).
+        EnemyRandomCreater creater = Obj("enemy spawn point", cam.transform, 3.5f, -1.5f, 10).AddComponent<EnemyRandomCreater>();
         creater.myTF = creater.transform;
 
         BackGroundManager bg = Add<BackGroundManager>("background");

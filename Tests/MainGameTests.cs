@@ -6,16 +6,14 @@ using Xunit;
 
 public class MainGameTests
 {
-    // maingame on a level and mode, with the save a first launch leaves (ammo, weapons 0-2 owned)
-    // and the tutorial already seen unless fresh; then half a second to land on the ground.
+    // maingame on a level and mode, with the save a first launch leaves (ammo, weapons 0-2 owned,
+    // the control set) and the tutorial already seen unless fresh; then half a second to land.
     static Play Game(int level = 0, int mode = 0, bool fresh = false, int controlType = 0, string extra = "")
     {
         GlobalData.curLevel = level;
         GlobalData.curMode = mode;
-        GlobalData.controlType = controlType;
-        GlobalData.langType = 0;
         Play play = new Play();
-        string save = "money\t1000\ngunHave0\t1\ngunHave1\t1\ngunHave2\t1\n";
+        string save = "controlType\t" + controlType + "\nmoney\t1000\ngunHave0\t1\ngunHave1\t1\ngunHave2\t1\n";
         for (int i = 1; i < 10; i++) save += "gunAmmo" + i + "\t" + (10 + i) + "\n";
         File.WriteAllText(play.prefs, save + extra + (fresh ? "" : "RetardLookPlayTut\t1\n"));
         play.Start("maingame");
@@ -55,7 +53,7 @@ public class MainGameTests
             play.Run("hold 40 60 30");
             Assert.True(Me.myTF.position.x < x - 0.9f && GlobalData.playerFacingLeft);
         }
-        // The other set: the move pad walks and aims, the drawn fire button fires.
+        // The other set, read from the save: the move pad walks and aims, the drawn fire button fires.
         using (Play play = Game(controlType: 1))
         {
             Assert.Contains("texture move pad (0, 0, 160, 160)", play.Run("show"));
@@ -93,7 +91,7 @@ public class MainGameTests
         {
             Assert.True(Until(() => Play.Find<Canon>() != null, 200));
             Canon canon = Play.Find<Canon>();
-            Assert.InRange(canon.myTF.position.x - Me.myTF.position.x, 4, canon.selfDestroyDis);
+            Assert.InRange(canon.myTF.position.x - Me.myTF.position.x, 3, canon.selfDestroyDis);
             for (int i = 0; i < 10 && Gm.curKill == 0; i++) play.Run("key Keypad6 20");
             Assert.Equal(1, Gm.curKill);
             Assert.InRange(Gm.thisLevelMoney, 40, 60);
@@ -134,9 +132,11 @@ public class MainGameTests
             Assert.True(Until(() => me.shield < me.maxShield, 900));
             Assert.Equal(me.maxHP, me.HP);
             Assert.Equal(40, me.shield);
+            Bars(1, 0.8f);
             me.shield = 0;
             Assert.True(Until(() => me.HP < me.maxHP, 300));
             Assert.Equal(90, me.HP);
+            Bars(0.9f, 0);
             me.HP = 1;
             Assert.True(Until(() => me.isDead, 300));
             string shown = play.Run("wait 220", "show");
@@ -145,6 +145,17 @@ public class MainGameTests
             Assert.Equal(0, Time.timeScale);
             play.Run("tap 240 160", "wait 1");
             Assert.Equal("levelselect", Application.loadedLevelName);
+        }
+    }
+
+    // Each bar keeps its left edge and shows its rate of the full 150 pixels.
+    static void Bars(float hp, float shield)
+    {
+        foreach ((string name, float rate) in new[] { ("hp bar", hp), ("shield bar", shield) })
+        {
+            Rect r = Play.Find<GUITexture>(name).GetScreenRect();
+            Assert.Equal(10, r.x, 3);
+            Assert.Equal(150 * rate, r.width, 3);
         }
     }
 

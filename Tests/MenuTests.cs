@@ -100,6 +100,7 @@ public class MenuTests
         PlayerPrefs.SetInt("lastGameTaveoverAnArea", 1);
         PlayerPrefs.SetInt("lastGameTaveoverAreaNum", 2);
         PlayerPrefs.SetInt("RetardLookLevelTut", 1);
+        PlayerPrefs.SetInt("RetardLookPlayTut", 1);
         PlayerPrefs.SetInt("gem", 10);
         Assert.Contains("\"Area Rail Yard taken: gems and a weapon\"", p.Run("wait 1", "show"));
         Assert.Equal((17, 1), (PlayerPrefs.GetInt("gem"), PlayerPrefs.GetInt("gunHave5")));
@@ -109,5 +110,7 @@ public class MenuTests
         Assert.Equal(17, PlayerPrefs.GetInt("gem"));
         Assert.Contains("scene loaded: maingame", p.Run("tap 240 30"));
         Assert.Equal((10, 99), (GlobalData.curLevel, GlobalData.curMode));
+        // The mouse still over the jump button on the level's first frame: the game runs.
+        Assert.Contains("text progress \"0\"", p.Run("wait 5", "show"));
     }
 }

@@ -59,14 +59,19 @@ namespace UnityEngine
             time += Time.deltaTime;
             Time.time = (float)time;
             Input.BeginFrame();
-            foreach (GameObject go in Live()) AwakeObject(go);
-            foreach (Behaviour b in Behaviours())
-                if (!b.started && b.awoken && b.enabled && b.go.activeSelf && !b.destroyed)
-                {
-                    b.started = true;
-                    object r = Send(b, "Start");
-                    if (r is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e);
-                }
+            // Repeated until none is waiting, so what a Start switches on starts before any Update.
+            for (bool waiting = true; waiting; )
+            {
+                waiting = false;
+                foreach (GameObject go in Live()) AwakeObject(go);
+                foreach (Behaviour b in Behaviours())
+                    if (!b.started && b.awoken && b.enabled && b.go.activeSelf && !b.destroyed)
+                    {
+                        b.started = waiting = true;
+                        object r = Send(b, "Start");
+                        if (r is IEnumerator e && b is MonoBehaviour mb) StartCoroutine(mb, e);
+                    }
+            }
             Physics.Step();
             foreach (Component c in Live().SelectMany(o => o.components).ToArray())
                 if (c is Animation a && a.go.activeSelf) a.Advance();

@@ -57,8 +57,9 @@ namespace UnityEngine
     {
         public virtual Rect GetScreenRect()
         {
+            // The part sized by localScale is centred on the position.
             Vector3 p = transform.position, s = transform.localScale;
-            return new Rect(p.x * Screen.width, p.y * Screen.height, s.x * Screen.width, s.y * Screen.height);
+            return new Rect((p.x - s.x / 2) * Screen.width, (p.y - s.y / 2) * Screen.height, s.x * Screen.width, s.y * Screen.height);
         }
     }
 
