@@ -14,7 +14,6 @@ public static partial class Scenes
         UpgradeManager m = Add<UpgradeManager>("upgrade manager");
         m.gunData = weapons;
         m.levelData = levels;
-        m.lastGunIconSelect = -1; // the first frame draws the panel of weapon 0
         m.levelString = new[] { " lv", " 等级" };
 
         m.quitBut = Tex("quit button", null, 5, 285, 70, 30);

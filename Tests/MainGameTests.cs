@@ -63,6 +63,13 @@ public class MainGameTests
             play.Run("hold 400 80 3");
             Assert.Equal("14", Gm.bulletCountText.text);
         }
+        // A player standing away from the origin: the camera starts on it and stays there.
+        using (Play play = Game(fresh: true))
+        {
+            Play.Find<Player>().transform.position = new Vector3(5, 0, 0);
+            play.Run("wait 1");
+            Assert.InRange(Play.Find<CameraControler>().myTF.position.x, 4.9f, 5.1f);
+        }
     }
 
     [Fact]
@@ -81,6 +88,13 @@ public class MainGameTests
             play.Run("wait 2");
             Assert.Equal(2, Me.jumpChecker.jumpTimeAllow);
             Assert.False(Me.isJumping);
+            // A weaker slow that lands during a strong one leaves the strong one, on walk and jump.
+            Me.CapMoveSpeed(0.8f, 5);
+            Me.CapMoveSpeed(0.3f, 5);
+            float x = Me.myTF.position.x;
+            play.Run("key D 30", "key Space 1");
+            Assert.InRange(Me.myTF.position.x - x, 0.15f, 0.25f);
+            Assert.InRange(Me.myRB.velocity.y, 0.1f, Play.Find<PlayerControler>().jumpPower * 0.2f);
         }
     }
 

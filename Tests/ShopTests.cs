@@ -63,6 +63,20 @@ public class ShopTests
     }
 
     [Fact]
+    public void FirstVisitDrawsWeapon0AndNoClearedStageGrantsNothing()
+    {
+        using Play p = new Play().Start("upgrade");
+        GlobalData.langType = 0;
+        UpgradeManager.iconpos = 0;
+        Play.Find<UpgradeManager>().gunData[3].unlockNeed = new Vector2(0, 25); // stage 0 unlocks it
+        p.Run("wait 1");
+        Assert.Equal("Armour", Text("weapon name"));
+        p.Run("drag 50 50 50 242 8", "wait 30");
+        Assert.Equal("Unlock it by completing\nstage\n\n\n\nOr by using gems", Text("unlock info"));
+        Assert.Equal(0, Play.Find<UpgradeManager>().gunHave[3]);
+    }
+
+    [Fact]
     public void StorePagesByDragAndQuitSaves()
     {
         using Play p = Open(new Play(), "iap", 1234, 56);

@@ -54,11 +54,11 @@ public class CameraControler : MonoBehaviour {
 		Vector3 pos = myTF.position;
 		pos.x = tfToFollow.position.x+followOffsetX;
 		myTF.position = pos;
-		fakeFollowerX = myTF.position.x;
+		fakeFollowerX = followOffsetX;
 		
 		// Left bound is the start position, so the camera can never scroll back left of where it
 		// began.
-		if (tfToFollow) cameraLeftEnd = myTF.position.x+followOffsetX;
+		if (tfToFollow) cameraLeftEnd = myTF.position.x;
 	}
 	
 	public virtual void Update () {

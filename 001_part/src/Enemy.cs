@@ -318,7 +318,7 @@ public class Enemy : MonoBehaviour {
 	public virtual IEnumerator HitByGun(float damage, Vector3 powerdir) {
 		HP-=damage;
 		// Die runs first; later lines still use the body, which Unity destroys only at frame end.
-		if (HP<=0) Die();
+		if (HP<=0 && imAlive) Die();
 		
 		
 		if (haveDamageSpark) CalDamageSpark();

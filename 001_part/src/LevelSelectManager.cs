@@ -218,9 +218,9 @@ public class LevelSelectManager : MonoBehaviour
 			{
 				// On mobile every touch runs dealcontrol separately, so two fingers down in one
 				// frame can each fire a button.
-				for(i=0; i<Input.touches.Length;i++){
-					touchpoint=Input.touches[i].position;
-					touchphase=Input.touches[i].phase;
+				for(int touch=0; touch<Input.touches.Length;touch++){
+					touchpoint=Input.touches[touch].position;
+					touchphase=Input.touches[touch].phase;
 					
 					dealcontrol();
 				}

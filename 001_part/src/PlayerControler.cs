@@ -228,7 +228,7 @@ public class PlayerControler : MonoBehaviour
 
     /// <summary>
     /// A weaker slow than the one active is ignored, and amounts are clamped to 1 so speed never
-    /// reverses. moveSpeedCap itself is not set here.
+    /// reverses.
     /// </summary>
     public virtual void CapMoveSpeed(float amount, float time)
     {
@@ -237,6 +237,7 @@ public class PlayerControler : MonoBehaviour
         moveSpeedCapTime = time;
         if (amount > 1)
             amount = 1;
+        moveSpeedCap = amount;
         moveSpeed = moveSpeedNormal * (1 - amount);
     }
 

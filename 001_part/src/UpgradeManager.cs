@@ -129,8 +129,9 @@ public class UpgradeManager : MonoBehaviour
         else
             notonmob = true;
         // Finds the highest stage index with a stored score of 100 or more. A later stage
-        // overwrites an earlier one, so a gap does not stop the search. It stays 0 when no stage
+        // overwrites an earlier one, so a gap does not stop the search. It stays -1 when no stage
         // qualifies.
+        maxBeatLevel = -1;
         i = 0;
         while (i < maxLevel)
         {
@@ -151,6 +152,7 @@ public class UpgradeManager : MonoBehaviour
         gunIconScrollLength = checked(Extensions.get_length(gunData) - 1);
         iconCount = Extensions.get_length(gunData);
         LoadPerf();
+        RefleshGunInfo(lastGunIconSelect);
     }
 
     public virtual void Update()
