@@ -269,10 +269,10 @@ public class GuiManager : MonoBehaviour
             {
                 // Every touch goes through dealcontrol in turn, so multitouch works. A later touch
                 // on the same button overwrites the phase an earlier one wrote.
-                for (i = 0; i < Input.touches.Length; i++)
+                for (int touch = 0; touch < Input.touches.Length; touch++)
                 {
-                    touchpoint = Input.touches[i].position;
-                    touchphase = Input.touches[i].phase;
+                    touchpoint = Input.touches[touch].position;
+                    touchphase = Input.touches[touch].phase;
                     dealcontrol();
                 }
             }
